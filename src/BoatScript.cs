@@ -1,0 +1,50 @@
+using System.Collections.Generic;
+using UnityEngine;
+
+public class BoatScript : MonoBehaviour {
+	
+	private Transform tt;
+	
+	private Vector3 startPos;
+	private Vector3 startAng;
+	public float speed=1f;
+	public float angle=1f;
+	public static List<BoatScript> boats= new List<BoatScript>();
+	
+	public static void staticUpdate(){
+		for(int i=0;i<boats.Count;i++){
+			if(boats[i]!=null){
+				boats[i].tick();
+			}
+		}
+	}
+	/// <summary>
+	/// Restores each boat's start pose; the boats stay in the list.
+	/// </summary>
+	public static void cleanup(){
+		foreach(BoatScript b in boats){
+			b.resetMe();
+		}
+	}
+	
+	
+	public void resetMe(){
+		transform.position=startPos;
+		transform.localEulerAngles=startAng;
+	}
+	
+	public void Start(){
+		startPos=transform.position;
+		startAng=transform.localEulerAngles;
+		tt=transform;
+		boats.Add(this);
+	}
+	public void tick(){
+		// Each tick moves the boat speed*0.04 units forward and turns it angle*0.04 degrees about
+		// Y; speed 1 covers one unit every 25 ticks.
+		tt.position+=transform.forward*speed*0.04f;
+		tt.localEulerAngles+=Vector3.up*angle*0.04f;
+	}
+	
+	
+}
