@@ -139,6 +139,7 @@ public class DeleteTestStuff : MonoBehaviour
 			if((LevelManager.currentLevelID > -1) && (LevelManager.currentLevelID < Motorcycle_Controller.timeArray.Length))
 			{
 			}
+			Motorcycle_Controller.timeAllowed = timeAlloted;
 			Motorcycle_Controller.timeLeft = Motorcycle_Controller.timeAllowed;
 			showIntro = doShowIntro;
 			showTutorial = doShowTutorial;
@@ -170,7 +171,7 @@ public class DeleteTestStuff : MonoBehaviour
 			setWaypoint("static_lorry_3", pathLorry3, increment_value_2);
 			posJeep1 = AirportManager.findInTransform(transform, "area_jeep1_pos");
 			posJeep2 = AirportManager.findInTransform(transform, "area_jeep2_pos");
-			posJeep3 = AirportManager.findInTransform(transform, "area_jeep2_pos");
+			posJeep3 = AirportManager.findInTransform(transform, "area_jeep3_pos");
 			posLorry1 = AirportManager.findInTransform(transform, "area_lorry1_pos");
 			posLorry2 = AirportManager.findInTransform(transform, "area_lorry2_pos");
 			posLorry3 = AirportManager.findInTransform(transform, "area_lorry3_pos");

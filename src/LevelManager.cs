@@ -196,6 +196,7 @@ public class LevelManager : MonoBehaviour {
 		
 		Persistent.toastTimer = 1;
 		
+		numPlays++;
 		GoogleAnalytics.Instance.LogEvent("Total Levels Loaded: " + numPlays);
 		
 		if(AirportManager.currentEndPoint != null) {
