@@ -27,9 +27,10 @@ public class BodyTrigger : MonoBehaviour {
 			return;
 		}
 
-		// These tags do nothing here; they are listed so they never reach the crash branch.
+		// The play areas entered are counted for OnTriggerExit; the other tags below do nothing
+		// here and are listed so they never reach the crash branch.
 		if(obj.gameObject.tag=="OOBTrigger"){
-			
+			inTriggerCount++;
 		}else if(obj.gameObject.tag=="IgnorePlane"){
 			
 		}else if(obj.gameObject.tag=="HoopTrigger"){

@@ -119,6 +119,7 @@ public class Game_Passenger : MonoBehaviour
 		MeshRadar.registerTarget(BoardingTriggers.exitTrigger.gameObject);
 		if(DeleteTestStuff.showTutorial || DeleteTestStuff.forceShowExit)
 		{
+			Persistent.Toast("");
 			Instructor.flashTimed("Make your way to the exit landing zone!");
 			CameraFollow2D.updatePositions(BoardingTriggers.exitTrigger.transform, DeleteTestStuff.current.cam_exit_targpos.transform, true);
 			if(DeleteTestStuff.current.doHeavy_land)

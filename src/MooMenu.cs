@@ -29,7 +29,7 @@ public class MooMenu : MonoBehaviour {
 	/// Hides the menu. If it was the current menu, the menu below it becomes current again when
 	/// returnToMenuBelow is set; otherwise no menu is current.
 	/// </summary>
-	public void popDown(bool returnToMenuBelow) {
+	public virtual void popDown(bool returnToMenuBelow) {
 		gameObject.SetActive(false);
 		if(MooManager.self.currentMenu == this) {
 			MooManager.self.currentMenu = returnToMenuBelow ? menuBelow : null;

@@ -10,13 +10,9 @@ public class Moo_Brief : MooMenu {
 	static bool backReturnsToMenu = false;
 	
 	/// <summary>
-	/// True while the brief is the current menu, including while the back screen is over it.
+	/// True from show until the brief closes, so also while the back screen is over it.
 	/// </summary>
-	public static bool showing {
-		get {
-			return self != null && MooManager.self.currentMenu == self;
-		}
-	}
+	public static bool showing = false;
 	
 	void Awake() {
 		self = this;
@@ -28,6 +24,12 @@ public class Moo_Brief : MooMenu {
 		MooManager.hideAllMenus();
 		MooHud.hideEverything();
 		self.popUp();
+		showing = true;
+	}
+	
+	public override void popDown(bool returnToMenuBelow) {
+		base.popDown(returnToMenuBelow);
+		showing = false;
 	}
 	
 	public void playClicked() {

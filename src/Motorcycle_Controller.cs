@@ -26,6 +26,7 @@ public class Motorcycle_Controller : MonoBase
 	/// Counts down from timeAllowed while the aircraft flies, and stops at 0.
 	/// </summary>
 	public static float timeLeft = 120f;
+	
 	static bool ready = false;
 	
 	/// <summary>
