@@ -47,10 +47,10 @@ public static class Program
 			case "key/2": if(!Enum.TryParse(w[1], true, out key)) return false; Input.PressKey(key); Scene.frames(1); return true;
 			case "hold/2": if(!Enum.TryParse(w[1], true, out key)) return false; Input.SetKey(key, true); return true;
 			case "let/2": if(!Enum.TryParse(w[1], true, out key)) return false; Input.SetKey(key, false); return true;
-			case "tap/2": return send(w[1], "OnClick", null);
-			case "down/2": return send(w[1], "OnPress", true);
-			case "up/2": return send(w[1], "OnPress", false);
-			case "drag/4": return send(w[1], "OnDrag", new Vector2(num(w[2]), num(w[3])));
+			case "tap/2": return Scene.send(w[1], "OnClick", null);
+			case "down/2": return Scene.send(w[1], "OnPress", true);
+			case "up/2": return Scene.send(w[1], "OnPress", false);
+			case "drag/4": return Scene.send(w[1], "OnDrag", new Vector2(num(w[2]), num(w[3])));
 			case "tilt/4": Input.acceleration = new Vector3(num(w[1]), num(w[2]), num(w[3])); return true;
 			case "touch/2": Input.SetTouchCount(int.Parse(w[1])); return true;
 			case "status/1": Console.WriteLine(Scene.status()); return true;
@@ -61,20 +61,5 @@ public static class Program
 	static float num(string s)
 	{
 		return float.Parse(s, CultureInfo.InvariantCulture);
-	}
-
-	/// <summary>
-	/// Sends the message to the object of that name shown on screen (active), as NGUI does.
-	/// </summary>
-	static bool send(string name, string message, object value)
-	{
-		GameObject go = GameObject.Find(name);
-		if(go == null)
-		{
-			Console.WriteLine("error: no object '" + name + "' on screen");
-			return true;
-		}
-		go.SendMessage(message, value);
-		return true;
 	}
 }

@@ -65,6 +65,21 @@ public static class Scene
 			+ " hint \"" + (hint.gameObject.activeSelf ? hint.text : "") + "\"";
 	}
 
+	/// <summary>
+	/// Sends the message to the object of that name shown on screen (active), as NGUI does.
+	/// </summary>
+	public static bool send(string name, string message, object value)
+	{
+		GameObject go = GameObject.Find(name);
+		if(go == null)
+		{
+			Console.WriteLine("error: no object '" + name + "' on screen");
+			return true;
+		}
+		go.SendMessage(message, value);
+		return true;
+	}
+
 	static string f(float v)
 	{
 		return v.ToString("0.00", System.Globalization.CultureInfo.InvariantCulture);
