@@ -44,6 +44,7 @@ public static class Program
 		switch(w[0] + "/" + w.Length)
 		{
 			case "frames/2": Scene.frames(int.Parse(w[1])); return true;
+			case "frames/3": Scene.frames(int.Parse(w[1]), num(w[2])); return true;
 			case "key/2": if(!Enum.TryParse(w[1], true, out key)) return false; Input.PressKey(key); Scene.frames(1); return true;
 			case "hold/2": if(!Enum.TryParse(w[1], true, out key)) return false; Input.SetKey(key, true); return true;
 			case "let/2": if(!Enum.TryParse(w[1], true, out key)) return false; Input.SetKey(key, false); return true;

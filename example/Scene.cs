@@ -42,16 +42,20 @@ public static class Scene
 		IAS_Manager.Instance.SetBanner(0, true, asset<Texture>("banner"), "market://details?id=com.example.back");
 	}
 
-	public static void frames(int n)
+	/// <summary>
+	/// Runs n frames of 0.02 s each, or of the given length, as on a slower device.
+	/// </summary>
+	public static void frames(int n, float seconds = 0.02f)
 	{
 		for(int i = 0; i < n; i++)
 		{
-			EngineHost.Frame();
+			EngineHost.Frame(seconds);
 		}
 	}
 
 	/// <summary>
-	/// One line: level, playing, aircraft position, altitude and speed, menu, toast and hint shown.
+	/// One line: level, playing, aircraft position, altitude and speed, the car driven on a driving
+	/// level, menu, toast and hint shown, and whether the graphics are on low quality.
 	/// </summary>
 	public static string status()
 	{
@@ -60,9 +64,11 @@ public static class Scene
 		MooSubText hint = Instructor.self.instructorText;
 		return "status: level " + LevelManager.currentLevelID + " playing " + LevelManager.playing
 			+ (mc == null ? " no aircraft" : " pos " + vec(mc.transform.position) + " alt " + f(Motorcycle_Controller.altitude) + " speed " + f(mc.body.velocity.magnitude))
+			+ (DeleteTestStuff.driveObject == null ? "" : " car " + vec(DeleteTestStuff.driveObject.transform.position) + " car speed " + f(DeleteTestStuff.driveObject.GetComponent<Rigidbody>().velocity.magnitude))
 			+ " menu " + (menu == null ? "none" : menu.name)
 			+ " toast \"" + (Persistent.isToastShowing ? Persistent.lastToastText : "") + "\""
-			+ " hint \"" + (hint.gameObject.activeSelf ? hint.text : "") + "\"";
+			+ " hint \"" + (hint.gameObject.activeSelf ? hint.text : "") + "\""
+			+ (Persistent.lowQuality ? " low quality" : "");
 	}
 
 	/// <summary>
@@ -528,6 +534,8 @@ public static class Scene
 
 		d = level(1);
 		d.isRescue = d.doShowTutorial = true;
+		// The soldiers let go are put at the drop point's height: the ground they stand on.
+		d.droppoint.transform.localPosition = new Vector3(30, 0, 40);
 		for(int i = 0; i < 3; i++)
 		{
 			GameObject soldier = piece<Animation>(d, "soldier_" + (i + 1), -20 + (i - 1) * 0.8f, 0, 30);
@@ -576,6 +584,9 @@ public static class Scene
 
 		d = level(14);
 		d.isMagnet = d.doShowTutorial = true;
+		// The aircraft is put on the drop point with the pins on its magnet, 1.5 below it: in the
+		// air, so the pins let go above the ground.
+		d.droppoint.transform.localPosition = new Vector3(30, 2, 40);
 		pin(d, "pin_1", -15, 30, 0);
 		pin(d, "pin_2", -15.5f, 30.3f, 0);
 		pin(d, "pin_3", 15, 30, 1);
@@ -598,12 +609,15 @@ public static class Scene
 
 		d = level(41);
 		d.isDrive = true;
+		// The aircraft waits off to the side, out of the jeep's way.
+		d.transform.Find("airport_start").localPosition = new Vector3(-40, 0.7f, -10);
 		// A route of its own switches the jeep's scripts on; the driving set-up then clears it.
 		d.pathJeep1 = "route_jeep_1";
 		route(d, "route_jeep_1", 0, 30);
 		make("area_jeep1_pos", d.gameObject, 0, 0.7f, 10);
 		d.pathLorry1 = "route_lorry_1";
-		make("area_lorry1_pos", d.gameObject, -30, 0.7f, 40);
+		// The lorry starts facing along its route, so it drives through the roadblock.
+		make("area_lorry1_pos", d.gameObject, -30, 0.7f, 40).transform.localRotation = Quaternion.Euler(0, 90, 0);
 		route(d, "route_lorry_1", 30, 40, -30, 40);
 		KaboomTrigger kaboom = zone(make("kaboom", d.gameObject, 0, 0, 40), 10, 4, 2, "KaboomTrigger").AddComponent<KaboomTrigger>();
 		kaboom.noLorries = true;

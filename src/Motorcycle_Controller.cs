@@ -227,12 +227,13 @@ public class Motorcycle_Controller : MonoBase
 		}
 	}
 	
+	/// <summary>
+	/// A collider is listed once for each of the aircraft's colliders touching it (the gear and the
+	/// wrecking ball), so it stays listed until the last of them leaves it.
+	/// </summary>
 	void OnCollisionEnter(Collision collision)
 	{
-		if(!contacts.Contains(collision.collider))
-		{
-			contacts.Add(collision.collider);
-		}
+		contacts.Add(collision.collider);
 		refreshContacts();
 	}
 	

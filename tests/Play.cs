@@ -42,6 +42,8 @@ public static class Play
 		ControlHandler.tilt_enabled = false;
 		PlayerPrefs.DeleteAll();
 		LevelManager.ClearLevel();
+		// As at a game's start: free play begins at its airport, not where a test's aircraft last stood.
+		DeleteTestStuff.resetPositionWhenReturningToFreeplay = true;
 		Scene.frames(80);
 		log.Clear();
 	}

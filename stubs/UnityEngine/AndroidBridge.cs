@@ -1,9 +1,11 @@
 // Stand-in for the Unity engine (UnityEngine): Unity's bridge to Java on Android (AndroidJavaObject,
 // AndroidJavaClass, AndroidJavaProxy, AndroidJNI, AndroidJavaRunnable). There is no device here: each
 // call is logged and returns the default value, except that a Java object comes back as another
-// stand-in object (so calls can go on through it) and runOnUiThread runs its runnable at once.
+// stand-in object (so calls can go on through it) and runOnUiThread runs its runnable at once. The
+// host plays the Java side calling back a proxy (say, the user picking a date) with Invoke.
 using System;
 using System.Linq;
+using System.Reflection;
 
 namespace UnityEngine
 {
@@ -17,6 +19,8 @@ namespace UnityEngine
         {
             javaName = className;
             Debug.Log("Android: new " + className + "(" + Describe(args) + ")");
+            foreach (AndroidJavaProxy proxy in args.OfType<AndroidJavaProxy>())
+                AndroidJavaProxy.lastHanded = proxy;
         }
 
         // An object the stand-in hands back or a class: no Java object is made, so nothing is logged.
@@ -64,14 +68,23 @@ namespace UnityEngine
         }
     }
 
-    /// <summary>A C# object standing for a Java interface; nothing calls it back here.</summary>
+    /// <summary>A C# object standing for a Java interface; Java calls it back by method name.</summary>
     public class AndroidJavaProxy
     {
+        /// <summary>Host-facing: the last proxy handed to a new Java object, for the host to call back.</summary>
+        public static AndroidJavaProxy lastHanded;
+
         public readonly string javaInterface;
 
         public AndroidJavaProxy(string javaInterface)
         {
             this.javaInterface = javaInterface;
+        }
+
+        /// <summary>Host-facing: Java calling the interface method; runs the C# method of that name.</summary>
+        public void Invoke(string methodName, params object[] args)
+        {
+            GetType().GetMethod(methodName, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic).Invoke(this, args);
         }
     }
 

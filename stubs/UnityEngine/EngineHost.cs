@@ -22,15 +22,16 @@ namespace UnityEngine
         public static int frameCount;
 
         /// <summary>
-        /// Runs one frame of 0.02 s unscaled: the fixed steps that fit in the scaled time (Start if
-        /// due, FixedUpdate, physics), then Start if due, Update, LateUpdate, then deferred Destroys.
+        /// Runs one frame of 0.02 s unscaled (or seconds, as on a slower device): the fixed steps
+        /// that fit in the scaled time (Start if due, FixedUpdate, physics), then Start if due,
+        /// Update, LateUpdate, then deferred Destroys.
         /// </summary>
-        public static void Frame()
+        public static void Frame(float seconds = (float)FixedStep)
         {
             frameCount++;
             Input.NextFrame();
-            float delta = (float)FixedStep * Time.timeScale;
-            Time.unscaledDeltaTime = (float)FixedStep;
+            float delta = seconds * Time.timeScale;
+            Time.unscaledDeltaTime = seconds;
             scaledTime += delta;
 
             while (fixedTime + FixedStep <= scaledTime + 1e-7)
