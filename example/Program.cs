@@ -33,6 +33,8 @@ public static class Program
 				Console.WriteLine("error: cannot do '" + string.Join(" ", w) + "'");
 			}
 		}
+		// The input is over: the application quits, and Unity writes PlayerPrefs on quitting.
+		PlayerPrefs.Save();
 	}
 
 	/// <summary>
