@@ -392,7 +392,8 @@ public static class Scene
 		car.AddComponent<Rigidbody>();
 		box(car, 1.4f * length, 0.5f, 2.6f * length, 0.45f);
 		car.AddComponent<AudioSource>();
-		car.AddComponent<AIDriver>();
+		// The smoke shows once the vehicle is knocked out.
+		car.AddComponent<AIDriver>().smokeObject = hidden(make("smoke", car, 0, 1, 0));
 		CarScript cs = car.AddComponent<CarScript>();
 		cs.cabin = make("cabin", car, 0, 0.6f, 0);
 		// The centre of mass at the wheels' height, so wheel forces do not tip the car.
@@ -545,7 +546,9 @@ public static class Scene
 
 		d = level(3);
 		d.isHerc = d.isMissile = d.hercUsesDropPoint = d.doShowTutorial = true;
-		target(d.gameObject, "blockage", 6, 1, 50);
+		// The blockage hint comes within 80 of the exit: a short flight from the start.
+		d.transform.Find("airport_end").localPosition = new Vector3(0, 0, 95);
+		target(d.gameObject, "blockage", 6, 1, 85);
 
 		d = level(5);
 		d.isHoopy = d.doShowTutorial = true;

@@ -9,7 +9,8 @@ namespace UnityEngine
     /// </summary>
     public static class EngineHost
     {
-        const double FixedStep = 0.02;
+        // The float 0.02, as frames add it: a double 0.02 would drift from them and skip a step.
+        const double FixedStep = 0.02f;
 
         internal static readonly List<GameObject> gameObjects = new List<GameObject>();
         internal static readonly List<MonoBehaviour> behaviours = new List<MonoBehaviour>();
