@@ -96,7 +96,10 @@ public class Game_Grabbing : MonoBehaviour
 		body.angularVelocity = Vector3.zero;
 	}
 
-	static void openExit()
+	/// <summary>
+	/// All delivered: the exit opens for landing, as on rescue levels too.
+	/// </summary>
+	public static void openExit()
 	{
 		LevelScript.canLand = true;
 		BoardingTriggers.exitTrigger.gameObject.SetActive(true);

@@ -103,33 +103,11 @@ public class Game_Passenger : MonoBehaviour
 		MeshRadar.removeTarget(DeleteTestStuff.current.droppoint);
 		if(allDelivered)
 		{
-			openExit();
+			Game_Grabbing.openExit();
 		}
 		else
 		{
 			Persistent.Toast("Get the next one!");
-		}
-	}
-
-	static void openExit()
-	{
-		LevelScript.canLand = true;
-		BoardingTriggers.exitTrigger.gameObject.SetActive(true);
-		BoardingTriggers.exitTrigger.showBeacons();
-		MeshRadar.registerTarget(BoardingTriggers.exitTrigger.gameObject);
-		if(DeleteTestStuff.showTutorial || DeleteTestStuff.forceShowExit)
-		{
-			Persistent.Toast("");
-			Instructor.flashTimed("Make your way to the exit landing zone!");
-			CameraFollow2D.updatePositions(BoardingTriggers.exitTrigger.transform, DeleteTestStuff.current.cam_exit_targpos.transform, true);
-			if(DeleteTestStuff.current.doHeavy_land)
-			{
-				CameraFollow2D.doHeavyReturn();
-			}
-		}
-		else
-		{
-			Persistent.Toast("Now land safely!");
 		}
 	}
 

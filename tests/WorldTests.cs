@@ -52,10 +52,12 @@ public class WorldTests
 		CObject obj = coin.GetComponent<CObject>();
 		Assert.Contains(obj, CObject.activeMoverList);
 		Assert.True(coin.GetComponent<Renderer>().enabled);
+		Vector3 was = coin.transform.position;
 		float yaw = coin.transform.eulerAngles.y;
 		Play.frames(10);
 		Assert.NotEqual(yaw, coin.transform.eulerAngles.y);
-		Assert.InRange(coin.transform.position.y, 1.01f, 1.25f);
+		Assert.NotEqual(was.y, coin.transform.position.y);
+		Assert.InRange(coin.transform.position.y, 1f, 1.25f);
 
 		Assert.True(flyRightUntil(() => !coin.activeSelf, 400));
 		Assert.True(Motorcycle_Controller.self.transform.position.x > 40);
