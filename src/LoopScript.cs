@@ -29,8 +29,6 @@ public class LoopScript : MonoBehaviour
 		hoops.Add(this);
 
 		GetComponent<Renderer>().material = Instructor.self.mat_loop_disabled;
-
-		MeshRadar.registerTarget(this.gameObject, true, false, false);
 	}
 
 	public void planeContact()
@@ -42,8 +40,6 @@ public class LoopScript : MonoBehaviour
 		++ numGot;
 
 		GetComponent<Renderer>().material = Instructor.self.mat_loop_enabled;
-
-		MeshRadar.removeTarget(this.gameObject);
 	}
 
 	public static void reset()
