@@ -163,7 +163,7 @@ public class WorldTests
 
 		Assert.NotNull(GameObject.Find("first_plays_sign"));
 		Assert.DoesNotContain("NumPlaysConditional", run("", "frames 5\n"));
-		Assert.Contains("NumPlaysConditional - Consider removing - Num plays: 3", run("int\tnumPlays\t3\n", "frames 5\n"));
+		Assert.Contains("NumPlaysConditional - Consider removing - Num plays: 3", run("numPlays\t3\n", "frames 5\n"));
 	}
 
 	[Fact]

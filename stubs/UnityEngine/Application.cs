@@ -18,10 +18,7 @@ namespace UnityEngine
     public enum LogType
     {
         Error = 0,
-        Assert = 1,
-        Warning = 2,
-        Log = 3,
-        Exception = 4
+        Log = 3
     }
 
     /// <summary>
@@ -45,7 +42,7 @@ namespace UnityEngine
         internal static void Emit(object message, LogType type)
         {
             string text = message == null ? "Null" : message.ToString();
-            string prefix = type == LogType.Error ? "Error: " : type == LogType.Warning ? "Warning: " : "";
+            string prefix = type == LogType.Error ? "Error: " : "";
             Console.WriteLine(prefix + text);
             logMessageReceived?.Invoke(text, "", type);
         }

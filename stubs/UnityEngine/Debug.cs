@@ -11,11 +11,6 @@ namespace UnityEngine
             Application.Emit(message, LogType.Log);
         }
 
-        public static void LogWarning(object message)
-        {
-            Application.Emit(message, LogType.Warning);
-        }
-
         public static void LogError(object message)
         {
             Application.Emit(message, LogType.Error);

@@ -20,8 +20,6 @@ namespace UnityEngine
 
         public static Touch[] touches { get; private set; } = new Touch[0];
 
-        public static int touchCount { get { return touches.Length; } }
-
         public static bool GetKey(KeyCode key)
         {
             return current.Contains(key);
