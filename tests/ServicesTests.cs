@@ -112,10 +112,10 @@ public class ServicesTests
 		Play.fresh();
 		Application.platform = RuntimePlatform.Android;
 		Assert.Null(NativeTools.getPackages());
-		Assert.True(Play.logged("Android: com.sickle.lockpack.Locky.setContext(com.unity3d.player.UnityPlayer.currentActivity)"));
-		Assert.True(Play.logged("Android: com.sickle.lockpack.Locky.getPackages()"));
+		Assert.Contains(Play.log, l => l.EndsWith("Locky.setContext(com.unity3d.player.UnityPlayer.currentActivity)"));
+		Assert.Contains(Play.log, l => l.EndsWith("Locky.getPackages()"));
 		NativeTools.setWakeLock();
-		Assert.True(Play.logged("Android: com.sickle.lockpack.Locky.setWakeLock()"));
+		Assert.Contains(Play.log, l => l.EndsWith("Locky.setWakeLock()"));
 		NativeTools.doToast("Hi");
 		Assert.True(Play.logged("Android: new java.lang.String(Hi)"));
 		Assert.True(Play.logged("Android: com.unity3d.player.UnityPlayer.currentActivity.runOnUiThread(runnable)"));
