@@ -61,14 +61,22 @@ public static class Scene
 	{
 		Motorcycle_Controller mc = Motorcycle_Controller.self;
 		MooMenu menu = MooManager.self.currentMenu;
-		MooSubText hint = Instructor.self.instructorText;
 		return "status: level " + LevelManager.currentLevelID + " playing " + LevelManager.playing
 			+ (mc == null ? " no aircraft" : " pos " + vec(mc.transform.position) + " alt " + f(Motorcycle_Controller.altitude) + " speed " + f(mc.body.velocity.magnitude))
 			+ (DeleteTestStuff.driveObject == null ? "" : " car " + vec(DeleteTestStuff.driveObject.transform.position) + " car speed " + f(DeleteTestStuff.driveObject.GetComponent<Rigidbody>().velocity.magnitude))
 			+ " menu " + (menu == null ? "none" : menu.name)
 			+ " toast \"" + (Persistent.isToastShowing ? Persistent.lastToastText : "") + "\""
-			+ " hint \"" + (hint.gameObject.activeSelf ? hint.text : "") + "\""
+			+ " hint \"" + hint() + "\""
 			+ (Persistent.lowQuality ? " low quality" : "");
+	}
+
+	/// <summary>
+	/// The hint's text while it is on screen, else empty.
+	/// </summary>
+	public static string hint()
+	{
+		MooSubText text = Instructor.self.instructorText;
+		return text.gameObject.activeSelf ? text.text : "";
 	}
 
 	/// <summary>

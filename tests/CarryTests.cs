@@ -62,11 +62,6 @@ public class CarryTests
 		return (go.transform.position - new Vector3(x, y, z)).magnitude < 0.15f;
 	}
 
-	static string hint()
-	{
-		return Instructor.self.instructorText.gameObject.activeSelf ? Instructor.self.instructorText.text : "";
-	}
-
 	/// <summary>
 	/// Lands on the exit pad (at 0, 0, 60 on every level) and waits for the passed menu.
 	/// </summary>
@@ -94,9 +89,9 @@ public class CarryTests
 		Play.frames(38);
 		Assert.False(drop.activeSelf);
 		Assert.True(Play.until(() => drop.activeSelf, 4));
-		Assert.Equal("Get to the drop zone!", hint());
+		Assert.Equal("Get to the drop zone!", Scene.hint());
 		Assert.True(fly(30, 1.9f, 40, () => Game_Magnet.hadValidDropoff));
-		Assert.True(Play.until(() => hint() == "Make your way to the exit landing zone!", 300));
+		Assert.True(Play.until(() => Scene.hint() == "Make your way to the exit landing zone!", 300));
 		Play.frames(100);
 		foreach(Game_Magnet p in Game_Magnet.cleanupList)
 		{
@@ -204,7 +199,7 @@ public class CarryTests
 		Assert.True(fly(30, 4, 40, () => LevelScript.canLand));
 		Assert.Equal(3, count(Game_Seaplane.charState.donesies));
 		Assert.True(Game_Seaplane.cleanupList.TrueForAll(s => s.transform.position.y == 0));
-		Assert.Equal("Make your way to the exit landing zone!", hint());
+		Assert.Equal("Make your way to the exit landing zone!", Scene.hint());
 		landAtExit(1);
 	}
 

@@ -10,25 +10,15 @@ public class MissionTests
 		get { return Motorcycle_Controller.self.transform; }
 	}
 
-	static string hint()
-	{
-		return Instructor.self.instructorText.gameObject.activeSelf ? Instructor.self.instructorText.text : "";
-	}
-
 	static bool shows(string text, int max)
 	{
-		return Play.until(() => hint() == text, max);
+		return Play.until(() => Scene.hint() == text, max);
 	}
 
 	// No hint holds the game paused.
 	static bool calm()
 	{
 		return Play.until(() => !Instructor.isBusy && Time.timeScale == 1, 300);
-	}
-
-	static bool onRadar(GameObject go)
-	{
-		return MeshRadar.blips.Exists(b => b.target == go);
 	}
 
 	static System.Func<bool> at(Sea state)
@@ -88,13 +78,13 @@ public class MissionTests
 		Assert.True(shows("Lift to gain height...", 200));
 		Assert.True(ControlHandler.self.throttleStick.gameObject.activeSelf);
 		Assert.False(ControlHandler.self.joystick.gameObject.activeSelf);
-		Assert.True(hold("throttle", 0, 0.6f, () => hint() == "Push joystick to move forwards...", 400));
+		Assert.True(hold("throttle", 0, 0.6f, () => Scene.hint() == "Push joystick to move forwards...", 400));
 		Assert.True(Motorcycle_Controller.altitude > 14);
-		Assert.True(hold("joystick", 0, 0.6f, () => hint() == "Sideways to move left or right...", 300));
-		Assert.True(hold("joystick", 0.6f, 0, () => hint() == "Press to turn left or right...", 300));
-		Assert.True(hold("btn_rot_left", 0, 0, () => hint() == "Fly to the blip on the radar!", 300));
+		Assert.True(hold("joystick", 0, 0.6f, () => Scene.hint() == "Sideways to move left or right...", 300));
+		Assert.True(hold("joystick", 0.6f, 0, () => Scene.hint() == "Press to turn left or right...", 300));
+		Assert.True(hold("btn_rot_left", 0, 0, () => Scene.hint() == "Fly to the blip on the radar!", 300));
 		DeleteTestStuff level = DeleteTestStuff.current;
-		Assert.True(onRadar(level.droppoint));
+		Assert.True(Play.onRadar(level.droppoint));
 		Assert.True(Play.until(() => level.droppoint.activeSelf, 100));
 		Vector3 shot = level.cam_dropzone_targpos.transform.position;
 		Assert.True(Play.until(() => (CameraFollow2D.self.transform.position - shot).magnitude < 1, 100));
@@ -111,7 +101,7 @@ public class MissionTests
 		Play.level(0);
 		ControlHandler.tilt_enabled = true;
 		Input.acceleration = new Vector3(0, -0.6f, -0.8f);
-		Assert.True(hold("throttle", 0, 0.6f, () => hint() == "Tilt forwards to move forwards...", 600));
+		Assert.True(hold("throttle", 0, 0.6f, () => Scene.hint() == "Tilt forwards to move forwards...", 600));
 		Assert.False(ControlHandler.self.joystick.gameObject.activeSelf);
 		Input.acceleration = new Vector3(0, 0.2f, -0.7f);
 		Assert.True(shows("Tilt left or right to move sideways...", 300));
@@ -125,12 +115,12 @@ public class MissionTests
 		BoardingTriggers pickup = BoardingTriggers.pickupTrigger;
 		Assert.True(flyTo(pickup.transform.position, () => BoardingTriggers.inPickupArea, 300));
 		Assert.True(hold("btn_brake", 0, 0, at(Sea.pinching), 200));
-		Assert.False(onRadar(pickup.gameObject));
+		Assert.False(Play.onRadar(pickup.gameObject));
 		Assert.All(pickup.beacons, b => Assert.False(b.activeSelf));
 		Assert.True(Play.until(at(Sea.pickup), 300));
 		Vector3 dock = pickup.transform.position + pickup.transform.forward * 0.15f - plane.position;
 		Assert.True(new Vector3(dock.x, 0, dock.z).magnitude < 0.1f);
-		Assert.Equal("Passengers are boarding!", hint());
+		Assert.Equal("Passengers are boarding!", Scene.hint());
 		Game_Seaplane[] p = Game_Seaplane.cleanupList.ToArray();
 		Assert.True(Play.until(() => p[0].myState != Walk.idle, 10));
 		float first = Time.time;
@@ -139,7 +129,7 @@ public class MissionTests
 		Assert.Equal(Walk.idle, p[2].myState);
 		Assert.True(Play.until(at(Sea.flight), 1000));
 		Assert.All(p, q => Assert.Equal(Walk.inside, q.myState));
-		Assert.True(onRadar(BoardingTriggers.exitTrigger.gameObject));
+		Assert.True(Play.onRadar(BoardingTriggers.exitTrigger.gameObject));
 		Assert.True(flyTo(BoardingTriggers.exitTrigger.transform.position, () => BoardingTriggers.inExitArea, 500));
 		Assert.True(hold("btn_brake", 0, 0, at(Sea.unpinching), 200));
 		Assert.True(Play.until(at(Sea.dropoff), 300));
@@ -159,7 +149,7 @@ public class MissionTests
 		Play.frames(50);
 		Assert.True(flyTo(BoardingTriggers.exitTrigger.transform.position, () => BoardingTriggers.inExitArea, 300));
 		Play.frames(1);
-		Assert.Equal("Nice try... get the passengers!", hint());
+		Assert.Equal("Nice try... get the passengers!", Scene.hint());
 		Assert.True(flyTo(BoardingTriggers.pickupTrigger.transform.position, () => BoardingTriggers.inPickupArea, 300));
 		Assert.True(hold("btn_brake", 0, 0, at(Sea.pinching), 200));
 		Assert.True(Play.until(at(Sea.pickup), 400));
@@ -182,7 +172,7 @@ public class MissionTests
 		Assert.False(ControlHandler.self.btn_fire.gameObject.activeSelf);
 		climb();
 		Vector3 mid = AirportManager.currentMidPoint.transform.position;
-		Assert.True(flyTo(mid, () => hint() == "Shake or tap to fire!", 100));
+		Assert.True(flyTo(mid, () => Scene.hint() == "Shake or tap to fire!", 100));
 		Assert.True((plane.position - mid).magnitude < 88);
 		Assert.True(ControlHandler.self.btn_fire.gameObject.activeSelf);
 		Assert.True(calm());
@@ -199,7 +189,7 @@ public class MissionTests
 			Assert.InRange(Mathf.Abs((Quaternion.Inverse(plane.rotation) * (m.transform.position - plane.position)).x), 3.6f, 5.2f);
 			Assert.True(Play.until(() => target.bombed, 100));
 			Assert.False(target.GetComponent<Renderer>().enabled);
-			Assert.False(onRadar(target.gameObject));
+			Assert.False(Play.onRadar(target.gameObject));
 			Assert.Equal(i + 1, Game_Missile.explodedTags[0]);
 			if(target.transform.parent.GetComponent<SnapTo>() != null)
 			{
@@ -221,7 +211,7 @@ public class MissionTests
 		Assert.False(exit.gameObject.activeSelf);
 		Assert.True(shows("Now land safely!", 40));
 		Assert.True(exit.gameObject.activeSelf);
-		Assert.True(onRadar(exit.gameObject));
+		Assert.True(Play.onRadar(exit.gameObject));
 		Assert.True(calm());
 		Assert.True(flyTo(exit.transform.position, () => BoardingTriggers.inExitArea, 600));
 		Assert.True(land("Level Passed: 6"));
@@ -232,7 +222,7 @@ public class MissionTests
 	{
 		Play.level(6);
 		Assert.True(Play.until(() => LevelScript.shown_hint_intro, 300) && calm());
-		Assert.True(flyTo(AirportManager.currentMidPoint.transform.position, () => hint() == "Shake or tap to fire!", 100));
+		Assert.True(flyTo(AirportManager.currentMidPoint.transform.position, () => Scene.hint() == "Shake or tap to fire!", 100));
 		Assert.True(calm());
 		fire();
 		Assert.Equal("Too low!", Persistent.lastToastText);
@@ -265,12 +255,12 @@ public class MissionTests
 		DeleteTestStuff level = DeleteTestStuff.current;
 		BoardingTriggers exit = BoardingTriggers.exitTrigger;
 		Assert.Equal("Get to the dropzone!", Persistent.lastToastText);
-		Assert.True(onRadar(level.droppoint));
+		Assert.True(Play.onRadar(level.droppoint));
 		Assert.False(exit.gameObject.activeSelf);
 		Assert.True(calm());
-		Assert.Equal("", hint());
+		Assert.Equal("", Scene.hint());
 		climb();
-		Assert.True(flyTo(exit.transform.position, () => hint() == "Shake or tap to clear the blockage!", 200));
+		Assert.True(flyTo(exit.transform.position, () => Scene.hint() == "Shake or tap to clear the blockage!", 200));
 		Assert.True((plane.position - exit.transform.position).magnitude < 80);
 		Assert.True(ControlHandler.self.btn_fire.gameObject.activeSelf);
 		Assert.True(calm());
@@ -281,9 +271,9 @@ public class MissionTests
 		Assert.Equal("Now land safely!", Persistent.lastToastText);
 		Assert.False(LevelScript.canLand);
 		Assert.True(flyTo(level.droppoint.transform.position, () => !level.droppoint.activeSelf, 300));
-		Assert.False(onRadar(level.droppoint));
+		Assert.False(Play.onRadar(level.droppoint));
 		Assert.True(Play.until(() => LevelScript.canLand, 2));
-		Assert.True(onRadar(exit.gameObject));
+		Assert.True(Play.onRadar(exit.gameObject));
 		Assert.True(flyTo(exit.transform.position, () => BoardingTriggers.inExitArea, 600));
 		Assert.True(land("Level Passed: 3"));
 	}

@@ -2,6 +2,7 @@
 // once, and the user's actions on it, as example/ takes them from standard input.
 using System;
 using System.Collections.Generic;
+using System.Diagnostics;
 using System.IO;
 using UnityEngine;
 using Xunit;
@@ -89,6 +90,32 @@ public static class Play
 	public static void drag(string name, float x, float y)
 	{
 		Scene.send(name, "OnDrag", new Vector2(x, y));
+	}
+
+	public static bool onRadar(GameObject go)
+	{
+		return MeshRadar.blips.Exists(b => b.target == go);
+	}
+
+	/// <summary>
+	/// Runs the built example as a user does, in its own folder with that PlayerPrefs file, and
+	/// returns what it prints.
+	/// </summary>
+	public static string run(string prefs, string input)
+	{
+		string dir = Path.Combine(Path.GetTempPath(), "game-example-" + Environment.ProcessId);
+		Directory.CreateDirectory(dir);
+		File.WriteAllText(Path.Combine(dir, "PlayerPrefs.txt"), prefs);
+		ProcessStartInfo info = new ProcessStartInfo("dotnet", Path.Combine(AppContext.BaseDirectory, "Example.dll"));
+		info.WorkingDirectory = dir;
+		info.RedirectStandardInput = true;
+		info.RedirectStandardOutput = true;
+		Process p = Process.Start(info);
+		p.StandardInput.Write(input);
+		p.StandardInput.Close();
+		string output = p.StandardOutput.ReadToEnd();
+		p.WaitForExit();
+		return output;
 	}
 
 	public static bool logged(string line)

@@ -8,11 +8,6 @@ public class VehicleTests
 		return DeleteTestStuff.cachedFind(name);
 	}
 
-	static bool onRadar(GameObject go)
-	{
-		return MeshRadar.blips.Exists(b => b.target == go);
-	}
-
 	[Fact]
 	public void aiVehiclesAreParkedOrHiddenOnLoadDriveTheirRouteAndStopWhenCleared()
 	{
@@ -20,13 +15,13 @@ public class VehicleTests
 		GameObject lorry = vehicle("static_lorry_1");
 		AIDriver driver = lorry.GetComponent<AIDriver>();
 		Assert.True(lorry.activeSelf && driver.enabled && lorry.GetComponent<CarScript>().enabled);
-		Assert.True(onRadar(lorry));
+		Assert.True(Play.onRadar(lorry));
 		Assert.Equal(40f, lorry.transform.position.x, 1);
 		Assert.Equal(0f, lorry.transform.position.z, 1);
 		GameObject jeep = vehicle("static_jeep_2");
 		Assert.False(jeep.activeSelf);
 		Assert.Equal(new Vector3(0, -40, 0), jeep.transform.position);
-		Assert.False(onRadar(jeep));
+		Assert.False(Play.onRadar(jeep));
 
 		// The route's first waypoint is at (40, 40): the lorry drives up to it on the ground, then on.
 		Assert.True(Play.until(() => driver.currentTarget == 1, 600));

@@ -1,5 +1,3 @@
-using System.Diagnostics;
-using System.IO;
 using UnityEngine;
 using Xunit;
 
@@ -18,26 +16,6 @@ public class WorldTests
 		Play.press("joystick", true);
 		Play.drag("joystick", 1, 0);
 		return Play.until(condition, max);
-	}
-
-	/// <summary>
-	/// Runs the example as a user does, with that PlayerPrefs file, and returns what it prints.
-	/// </summary>
-	static string run(string prefs, string input)
-	{
-		string dir = Path.Combine(Path.GetTempPath(), "game-world-" + System.Environment.ProcessId);
-		Directory.CreateDirectory(dir);
-		File.WriteAllText(Path.Combine(dir, "PlayerPrefs.txt"), prefs);
-		ProcessStartInfo info = new ProcessStartInfo("dotnet", Path.Combine(System.AppContext.BaseDirectory, "Example.dll"));
-		info.WorkingDirectory = dir;
-		info.RedirectStandardInput = true;
-		info.RedirectStandardOutput = true;
-		Process p = Process.Start(info);
-		p.StandardInput.Write(input);
-		p.StandardInput.Close();
-		string output = p.StandardOutput.ReadToEnd();
-		p.WaitForExit();
-		return output;
 	}
 
 	[Fact]
@@ -162,8 +140,8 @@ public class WorldTests
 		Assert.Equal(UIBasicSprite.Type.Filled, sprite.type);
 
 		Assert.NotNull(GameObject.Find("first_plays_sign"));
-		Assert.DoesNotContain("NumPlaysConditional", run("", "frames 5\n"));
-		Assert.Contains("NumPlaysConditional - Consider removing - Num plays: 3", run("numPlays\t3\n", "frames 5\n"));
+		Assert.DoesNotContain("NumPlaysConditional", Play.run("", "frames 5\n"));
+		Assert.Contains("NumPlaysConditional - Consider removing - Num plays: 3", Play.run("numPlays\t3\n", "frames 5\n"));
 	}
 
 	[Fact]
@@ -253,9 +231,9 @@ public class WorldTests
 	[Fact]
 	public void aSlowFirstSecondSwitchesToLowQuality()
 	{
-		string slow = run("", "frames 30 0.04\nstatus\n");
+		string slow = Play.run("", "frames 30 0.04\nstatus\n");
 		Assert.Contains("Detected Framerate: 24.99", slow);
 		Assert.EndsWith("hint \"\" low quality", slow.Trim());
-		Assert.EndsWith("hint \"\"", run("", "frames 60\nstatus\n").Trim());
+		Assert.EndsWith("hint \"\"", Play.run("", "frames 60\nstatus\n").Trim());
 	}
 }
