@@ -72,6 +72,7 @@ public class LevelManager : MonoBehaviour {
 		// The assigned value is ignored, and any assignment adds one to the stored count. Clearing
 		// the cache makes the next read reload it.
 		set {
+			_numplays_cache = -1;
 			PlayerPrefs.SetInt("numPlays", numPlays + 1);
 			_numplays_cache = -1;
 			PlayerPrefs.Save();

@@ -198,5 +198,11 @@ public class FailingTests
 		Input.PressKey(KeyCode.F1);
 		Play.frames(1);
 		Assert.Equal(0, PlayerPrefs.GetInt("level_passed_40"));
+		Input.SetKey(KeyCode.LeftShift, false);
+		Play.log.Clear();
+		LevelManager.restartLevel();
+		Assert.True(Play.until(() => LevelManager.playing, 300));
+		Assert.True(Play.logged("Total Levels Loaded: 1"));
+		Assert.Equal(1, PlayerPrefs.GetInt("numPlays"));
 	}
 }
