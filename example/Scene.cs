@@ -21,6 +21,12 @@ public static class Scene
 	public static int[] missionLevels = { 0, 1, 3, 5, 6, 7, 10, 14, 16, 41 };
 
 	/// <summary>
+	/// The project's layers for the aircraft's boarding sensors and the airport zones: the pickup
+	/// sensor and zones on one, the exit sensor and zones on the other.
+	/// </summary>
+	const int PickupLayer = 9, ExitLayer = 10;
+
+	/// <summary>
 	/// Builds the scene once, with its prefabs registered; the first frame then starts it.
 	/// </summary>
 	public static void build()
@@ -29,6 +35,8 @@ public static class Scene
 		{
 			return;
 		}
+		// The project's physics settings: the two boarding layers do not meet.
+		Physics.IgnoreLayerCollision(PickupLayer, ExitLayer);
 		buildUi();
 		buildWorld();
 		buildPrefabs();
@@ -456,11 +464,9 @@ public static class Scene
 		box(body, 1.6f, 0.8f, 2.6f, 0, true);
 		body.AddComponent<BodyTrigger>();
 		// Any airport zone reports Boarding_1 as "in the pickup area" and Boarding_2 as "in the exit
-		// area". The stand-in has no layer matrix to keep each zone to its own sensor, so heights do:
-		// standing at the pickup, only the high sensor is in its zone (3 to 8.5 up), and at the exit
-		// only the low one is in its zone (up to 2).
-		box(make("sensor_1", plane, 0, 3, 0), 0.5f, 0.5f, 0.5f, 0, true, "Boarding_1");
-		box(make("sensor_2", plane), 0.5f, 0.5f, 0.5f, 0, true, "Boarding_2");
+		// area"; the layers keep each sensor to its own zone.
+		box(make("sensor_1", plane), 0.5f, 0.5f, 0.5f, 0, true, "Boarding_1").gameObject.layer = PickupLayer;
+		box(make("sensor_2", plane), 0.5f, 0.5f, 0.5f, 0, true, "Boarding_2").gameObject.layer = ExitLayer;
 		Motorcycle_Controller mc = plane.AddComponent<Motorcycle_Controller>();
 		mc.magnetObject = make("magnet", plane, 0, -1.5f, 0);
 		mc.wreckingBall = make("wreckingball", plane, 0, -1.2f, 0);
@@ -474,7 +480,8 @@ public static class Scene
 	static void boarding(string name, bool exit)
 	{
 		GameObject go = prefab(name);
-		box(go, 10, exit ? 2 : 5.5f, 10, exit ? 1 : 5.75f, true, "IgnorePlane");
+		zone(go, 10, 10, 10, "IgnorePlane");
+		go.layer = exit ? ExitLayer : PickupLayer;
 		BoardingTriggers bt = go.AddComponent<BoardingTriggers>();
 		bt.isLocation = true;
 		bt.isExitTrigger = exit;

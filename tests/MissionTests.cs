@@ -140,6 +140,23 @@ public class MissionTests
 	}
 
 	[Fact]
+	public void seaplaneHoveringOverThePickupDockAfterBoardingStaysThere()
+	{
+		Play.level(16);
+		Assert.True(Play.until(at(Sea.start2), 100) && calm());
+		Assert.True(flyTo(BoardingTriggers.pickupTrigger.transform.position, () => BoardingTriggers.inPickupArea, 300));
+		Assert.True(hold("btn_brake", 0, 0, at(Sea.pinching), 200));
+		Assert.True(Play.until(at(Sea.flight), 1500));
+		Vector3 dock = plane.position;
+		climb();
+		Play.frames(300);
+		Assert.True(plane.position.y > dock.y + 3);
+		Assert.Equal(Sea.flight, Game_Seaplane.gState);
+		Assert.True(LevelManager.playing);
+		Assert.True(new Vector3(plane.position.x - dock.x, 0, plane.position.z - dock.z).magnitude < 1);
+	}
+
+	[Fact]
 	public void seaplaneAtTheExitFirstIsSentBackThenDocksBackwardsAndSkipsBoarding()
 	{
 		Play.level(16);

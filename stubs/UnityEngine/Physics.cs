@@ -24,6 +24,7 @@ namespace UnityEngine
         internal static readonly List<Rigidbody> bodies = new List<Rigidbody>();
         internal static readonly List<Collider> colliders = new List<Collider>();
         static readonly HashSet<long> ignored = new HashSet<long>();
+        static readonly HashSet<int> ignoredLayers = new HashSet<int>();
         static Dictionary<long, Contact> contacts = new Dictionary<long, Contact>();
 
         public static Vector3 gravity { get; set; } = new Vector3(0f, -9.81f, 0f);
@@ -35,6 +36,21 @@ namespace UnityEngine
                 ignored.Add(Key(collider1, collider2));
             else
                 ignored.Remove(Key(collider1, collider2));
+        }
+
+        /// <summary>No collider on one layer touches any on the other (or again does, with ignore
+        /// false): the project's layer collision matrix.</summary>
+        public static void IgnoreLayerCollision(int layer1, int layer2, bool ignore = true)
+        {
+            if (ignore)
+                ignoredLayers.Add(LayerKey(layer1, layer2));
+            else
+                ignoredLayers.Remove(LayerKey(layer1, layer2));
+        }
+
+        static int LayerKey(int a, int b)
+        {
+            return System.Math.Min(a, b) * 32 + System.Math.Max(a, b);
         }
 
         static long Key(Collider a, Collider b)
@@ -125,7 +141,8 @@ namespace UnityEngine
                     if (!trigger && !Dynamic(bodyA) && !Dynamic(bodyB))
                         continue;
                     long key = Key(a, b);
-                    if (ignored.Contains(key) || !Touching(allBounds[i], allBounds[j]))
+                    if (ignored.Contains(key) || ignoredLayers.Contains(LayerKey(a.gameObject.layer, b.gameObject.layer))
+                        || !Touching(allBounds[i], allBounds[j]))
                         continue;
                     now[key] = new Contact
                     {
