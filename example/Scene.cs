@@ -63,7 +63,8 @@ public static class Scene
 
 	/// <summary>
 	/// One line: level, playing, aircraft position, altitude and speed, the car driven on a driving
-	/// level, menu, toast and hint shown, and whether the graphics are on low quality.
+	/// level, menu (with the brief's title and content as typed so far, or the failed menu's reason),
+	/// toast and hint shown, and whether the graphics are on low quality.
 	/// </summary>
 	public static string status()
 	{
@@ -73,6 +74,8 @@ public static class Scene
 			+ (mc == null ? " no aircraft" : " pos " + vec(mc.transform.position) + " alt " + f(Motorcycle_Controller.altitude) + " speed " + f(mc.body.velocity.magnitude))
 			+ (DeleteTestStuff.driveObject == null ? "" : " car " + vec(DeleteTestStuff.driveObject.transform.position) + " car speed " + f(DeleteTestStuff.driveObject.GetComponent<Rigidbody>().velocity.magnitude))
 			+ " menu " + (menu == null ? "none" : menu.name)
+			+ (menu is Moo_Brief ? " brief " + quoted(BriefReader.self.titleFont.text) + " " + quoted(BriefReader.self.contentFont.text) : "")
+			+ (menu is Moo_LevelFailed ? " reason " + quoted(Moo_LevelFailed.self.reasonText.text) : "")
 			+ " toast \"" + (Persistent.isToastShowing ? Persistent.lastToastText : "") + "\""
 			+ " hint \"" + hint() + "\""
 			+ (Persistent.lowQuality ? " low quality" : "");
@@ -110,6 +113,12 @@ public static class Scene
 	static string vec(Vector3 v)
 	{
 		return "(" + f(v.x) + ", " + f(v.y) + ", " + f(v.z) + ")";
+	}
+
+	// The brief's content breaks into lines; the status keeps to one.
+	static string quoted(string s)
+	{
+		return "\"" + s.Replace("\n", "\\n") + "\"";
 	}
 
 	// ---- placeholders ----
