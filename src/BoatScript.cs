@@ -19,9 +19,10 @@ public class BoatScript : MonoBehaviour {
 		}
 	}
 	/// <summary>
-	/// Restores each boat's start pose; the boats stay in the list.
+	/// Drops the boats destroyed since (a scene reload) from the list and restores each other boat's start pose.
 	/// </summary>
 	public static void cleanup(){
+		boats.RemoveAll(b => b == null);
 		foreach(BoatScript b in boats){
 			b.resetMe();
 		}

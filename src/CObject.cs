@@ -146,7 +146,7 @@ public class CObject : MonoBehaviour {
 			spinVal += Time.deltaTime;
 			// Bobs between 0 and 0.25 above the start position and swings yaw by up to ±50
 			// degrees.
-			_thisTransform.localPosition = _startPos + new Vector3(0, Mathf.Abs(Mathf.Sin(spinVal * 2.1f)) * 0.25f , 0);
+			_thisTransform.position = _startPos + new Vector3(0, Mathf.Abs(Mathf.Sin(spinVal * 2.1f)) * 0.25f , 0);
 			_thisTransform.localEulerAngles = _startRotation + new Vector3(0, Mathf.Sin(spinVal * 2.4486f) * 50, 0);
 		}
 	}

@@ -23,7 +23,7 @@ public class IAS_Handler : MonoBase
     {
         get
         {
-            return (backscreen_ad && IAS_Manager.Instance.Backscreen_IASReady) || (!backscreen_ad && IAS_Manager.Instance.Main_IASReady);
+            return IAS_Manager.Instance != null && ((backscreen_ad && IAS_Manager.Instance.Backscreen_IASReady) || (!backscreen_ad && IAS_Manager.Instance.Main_IASReady));
         }
     }
     

@@ -91,10 +91,10 @@ public class Persistent : MonoBehaviour {
 	}
 	void OnApplicationFocus(bool focusStatus) {
 		if( !focusStatus ){
-			paused = false;
+			paused = true;
 		}
 		else {
-			paused = true;
+			paused = false;
 		}
 	}
 

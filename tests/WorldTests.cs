@@ -32,10 +32,20 @@ public class WorldTests
 		Assert.True(coin.GetComponent<Renderer>().enabled);
 		Vector3 was = coin.transform.position;
 		float yaw = coin.transform.eulerAngles.y;
+		// One spinning under an offset parent bobs over its own place.
+		GameObject stand = new GameObject("stand");
+		stand.transform.position = new Vector3(3, 2, 8);
+		GameObject spinner = new GameObject("spinner");
+		spinner.transform.parent = stand.transform;
+		spinner.transform.localPosition = Vector3.zero;
+		spinner.AddComponent<CObject>().m_spins = true;
 		Play.frames(10);
 		Assert.NotEqual(yaw, coin.transform.eulerAngles.y);
 		Assert.NotEqual(was.y, coin.transform.position.y);
 		Assert.InRange(coin.transform.position.y, 1f, 1.25f);
+		Assert.Equal(3f, spinner.transform.position.x, 3);
+		Assert.InRange(spinner.transform.position.y, 2.01f, 2.25f);
+		Object.Destroy(stand);
 
 		Assert.True(flyRightUntil(() => !coin.activeSelf, 400));
 		Assert.True(Motorcycle_Controller.self.transform.position.x > 40);
@@ -98,8 +108,13 @@ public class WorldTests
 		Assert.Equal(2.5f, Time.time - start, 1);
 
 		Assert.True((boat.position - new Vector3(-60, 0, -60)).magnitude > 5);
+		// A boat destroyed since (as by a scene reload) leaves the list on the next load.
+		BoatScript gone = new GameObject("gone").AddComponent<BoatScript>();
+		Play.frames(1);
+		Object.Destroy(gone.gameObject);
 		Play.level(40);
 		Assert.True((boat.position - new Vector3(-60, 0, -60)).magnitude < 0.1f);
+		Assert.DoesNotContain(gone, BoatScript.boats);
 	}
 
 	[Fact]
