@@ -187,7 +187,7 @@ public class CarScript:MonoBehaviour{
 		if(m_doRollSuspension == true){
 			var dirWheelFork = (suspensionRR.transform.localPosition.y + suspensionRR.vanityObject.transform.localPosition.y
 			- forkRear.transform.localPosition.y);
-			Mathf.Atan2(
+			rotZ = Mathf.Atan2(
 			                 dirWheelFork,
 			                 (suspensionRR.transform.localPosition.x- forkRear.transform.localPosition.x));
 		}
@@ -200,10 +200,10 @@ public class CarScript:MonoBehaviour{
 		suspensionRL.lateTick(forkRear);
 		suspensionRR.lateTick(forkRear);
 		if(suspensionRL2 != null){
-		suspensionRL2.tick();
+		suspensionRL2.lateTick(forkRear);
 		}
 		if(suspensionRR2 != null){
-		suspensionRR2.tick();
+		suspensionRR2.lateTick(forkRear);
 		}
 	}
 //PHYSICS
@@ -375,10 +375,10 @@ public class CarScript:MonoBehaviour{
 		var isG = isGrounded;
 		var isAllG = isAllGrounded;
 
-		// These sums pair the left side and the rear axle (the rear-left wheel counts in both);
-		// their absolute difference serves as the lean measure compared against the cut-off.
+		// These sums are the left and the right side; their absolute difference serves as the lean
+		// measure compared against the cut-off.
 		var leftRightDiff = suspensionFL.getTravel() + suspensionRL.getTravel();
-		var frontBackDiff = suspensionRL.getTravel() + suspensionRR.getTravel();
+		var frontBackDiff = suspensionFR.getTravel() + suspensionRR.getTravel();
 		var leftRightDeltaDiff = Mathf.Abs(leftRightDiff - frontBackDiff);		
 
 		//new correctionn
@@ -509,7 +509,7 @@ public class CarScript:MonoBehaviour{
 		//go in reverse
 		if(revDown == true){
 			// Reversing while still moving forward brakes first.
-			if(followSpeed > 0f){
+			if(srsVelocity > 0f){
 				brakeDown = true;
 			}
 		}

@@ -91,7 +91,11 @@ public class FastGrass : MonoBehaviour
 
     void Reset()
     {
-        updateOffsets();
+        // The editor calls Reset before Start has read the particles.
+        if (_particles != null)
+        {
+            updateOffsets();
+        }
     }
 
     void updateOffsets()

@@ -78,8 +78,8 @@ public class Game_Nudge : MonoBehaviour
         }
 
         #region pickup pin logix master
-        // Despite the name, doneFinalNudge makes this nearest-object hint run only once per level,
-        // not once per nudge.
+        // doneFinalNudge makes this nearest-object hint run once, and again after each nudge that
+        // leaves more to do.
         if(numNudged < maxNudges && ! doneFinalNudge)
         {
             doneFinalNudge = true;
@@ -314,6 +314,7 @@ public class Game_Nudge : MonoBehaviour
                         else
                         {
                             Persistent.Toast("Get the next one!");
+                            Game_Nudge.doneFinalNudge = false;
                             
                             MeshRadar.removeTarget(this.gameObject);
                         }

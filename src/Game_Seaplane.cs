@@ -141,6 +141,7 @@ public class Game_Seaplane : MonoBehaviour
 			if (!ControlHandler.gear_forwards || ControlHandler.brakeDown)
 			{
 				Instructor.hideAllInstruction();
+				hiddenReverse = true;
 			}
 		}
 		// step 0
