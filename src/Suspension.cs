@@ -105,7 +105,7 @@ public class Suspension : MonoBehaviour {
     /// </summary>
     public void susBubble(int index, float xShift, float yShift) {
         // The list is created on first use, so susBubble works even when none was assigned.
-        if ((object)colliderArray == null) {
+        if (colliderArray == null) {
             colliderArray = new List<WheelCollider>();
         }
 
@@ -138,11 +138,11 @@ public class Suspension : MonoBehaviour {
     public void getTravelValues() {
         adjustedTravel = maxFakeTravel;
 
-        if ((object)colliderArray != null) {
+        if (colliderArray != null) {
             shortestTravel = 1000f;
             // Defaults to the middle collider. Five colliders give index 2 and four give 2.
             // getRPM, getMotorTorque and getBrakeTorque read this index.
-            shortestTravelIndex = Mathf.FloorToInt((float)colliderArray.Count * 0.5f);
+            shortestTravelIndex = Mathf.FloorToInt(colliderArray.Count * 0.5f);
 
             WheelHit _hit = new WheelHit();
             bool _isGrounded = false;
@@ -181,7 +181,7 @@ public class Suspension : MonoBehaviour {
 
             // No grounded wheels found, my bad
             if (!_isGrounded) {
-                shortestTravelIndex = Mathf.FloorToInt((float)colliderArray.Count * 0.5f);
+                shortestTravelIndex = Mathf.FloorToInt(colliderArray.Count * 0.5f);
                 // With no contact the wheel hangs at maxFakeTravel, so the model still drops when
                 // airborne.
                 shortestTravel = maxFakeTravel;
@@ -228,7 +228,7 @@ public class Suspension : MonoBehaviour {
     /// </summary>
     /// <param name="inVal">In value.</param>
     public void setMotorTorque(float inVal) {
-        if ((object)colliderArray != null) {
+        if (colliderArray != null) {
             for (int ci = 0; ci < colliderArray.Count; ci++) {
                 // Every collider receives the full torque value. It is not split between them.
                 colliderArray[ci].motorTorque = inVal;
@@ -237,7 +237,7 @@ public class Suspension : MonoBehaviour {
     }
 
     public float getRPM() {
-        if ((object)colliderArray != null) {
+        if (colliderArray != null) {
             return colliderArray[shortestTravelIndex].rpm;
         }
 
@@ -245,7 +245,7 @@ public class Suspension : MonoBehaviour {
     }
 
     public float getMotorTorque() {
-        if ((object)colliderArray != null) {
+        if (colliderArray != null) {
             return colliderArray[shortestTravelIndex].motorTorque;
         }
 
@@ -257,7 +257,7 @@ public class Suspension : MonoBehaviour {
     /// </summary>
     /// <param name="inVal">In value.</param>
     public void setBrakeTorque(float inVal) {
-        if ((object)colliderArray != null) {
+        if (colliderArray != null) {
             for (int ci = 0; ci < colliderArray.Count; ci++) {
                 colliderArray[ci].brakeTorque = inVal;
             }
@@ -265,7 +265,7 @@ public class Suspension : MonoBehaviour {
     }
 
     public float getBrakeTorque() {
-        if ((object)colliderArray != null) {
+        if (colliderArray != null) {
             return colliderArray[shortestTravelIndex].brakeTorque;
         }
 
@@ -285,14 +285,14 @@ public class Suspension : MonoBehaviour {
     }
 
     public void setSidewaysStiffness(float inVal, bool front) {
-        if ((object)colliderArray != null) {
+        if (colliderArray != null) {
         }
     }
 
 
     public bool tOnce;
     bool skiddingOn;
-    int skidStopCunt = -1;
+    int skidStopCount = -1;
 
     /// <summary>
     /// Tick this instance.
@@ -345,7 +345,7 @@ public class Suspension : MonoBehaviour {
             for (int ji = 0; ji < travelStream.Count; ji++) {
                 _foldTotal += travelStream[ji];
             }
-            _foldTotal /= (float)travelStream.Count;
+            _foldTotal /= travelStream.Count;
 
             averagetravel = _foldTotal;
 
@@ -369,7 +369,7 @@ public class Suspension : MonoBehaviour {
                         skiddingOn = false;
                         // After a skid ends the counter runs 30 ticks. At 10 the trail time drops
                         // to 0.1 so it fades. It reaches -1 after 31 ticks.
-                        skidStopCunt = 30;
+                        skidStopCount = 30;
                     }
                 } else {
                     if (_slip > 1.5f) {
@@ -378,9 +378,9 @@ public class Suspension : MonoBehaviour {
                     }
                 }
 
-                if (skidStopCunt > -1) {
-                    skidStopCunt--;
-                    if (skidStopCunt == 10) {
+                if (skidStopCount > -1) {
+                    skidStopCount--;
+                    if (skidStopCount == 10) {
                         skidz.time = 0.1f;
                     }
                 }
@@ -390,7 +390,7 @@ public class Suspension : MonoBehaviour {
                 }
                 // During the countdown the trail is left wherever it is, neither reparented nor
                 // parked.
-                if (skiddingOn || (!skiddingOn && skidStopCunt == -1)) {
+                if (skiddingOn || (!skiddingOn && skidStopCount == -1)) {
                     if (!_particblock) {
                         skidz.transform.parent = transform;
                         skidz.transform.localPosition = Vector3.zero - new Vector3(0f, ((_foldTotal) / worldScaleAdjustment) + 0.4f, 0f);
@@ -405,7 +405,7 @@ public class Suspension : MonoBehaviour {
                 }
                 // This last assignment wins over the ones above, so enabled depends only on skid
                 // state and the countdown, not on grounding.
-                skidz.enabled = skiddingOn || skidStopCunt > -1;
+                skidz.enabled = skiddingOn || skidStopCount > -1;
             }
 
         }
@@ -453,10 +453,10 @@ public class Suspension : MonoBehaviour {
 
             float unsquishYScaleModifier = 0.8f; // This figure always at 0.8
 
-            float fuckOffMultiplier = 1.04f; // Wtf why is this figure here
+            float shaftScaleDivisor = 1.04f; // Wtf why is this figure here
             // For example, a cached value of 0.2 gives (0.8 + 0.2) / 1.04 ≈ 0.96, which is then
             // scaled by suspensionShaftScale.
-            float _newScaleValue = (unsquishYScaleModifier + (cachedWheelPosition)) / fuckOffMultiplier;
+            float _newScaleValue = (unsquishYScaleModifier + (cachedWheelPosition)) / shaftScaleDivisor;
             _newScaleValue *= suspensionShaftScale;
             suspensionShaft.transform.localScale = new Vector3(1f, _newScaleValue, 1f);
         }
