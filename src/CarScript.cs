@@ -143,11 +143,11 @@ public class CarScript:MonoBehaviour{
 	}
 	
 	public void saveStartPos(){
-		var parent = GetComponent<Rigidbody>();
+		var spawnBody = GetComponent<Rigidbody>();
 		// The spawn pose is stored as a local position and rotation, and reset later restores
 		// those same local values.
-		initialSpawnLocation = parent.transform.localPosition + ( new Vector3(0f, 0f, 0f));
-		initialSpawnRotation = parent.transform.localEulerAngles + ( new Vector3(0f, 0f, 0f));
+		initialSpawnLocation = spawnBody.transform.localPosition;
+		initialSpawnRotation = spawnBody.transform.localEulerAngles;
 	}
 
 	public void resetPosition(){
@@ -377,9 +377,9 @@ public class CarScript:MonoBehaviour{
 
 		// These sums are the left and the right side; their absolute difference serves as the lean
 		// measure compared against the cut-off.
-		var leftRightDiff = suspensionFL.getTravel() + suspensionRL.getTravel();
-		var frontBackDiff = suspensionFR.getTravel() + suspensionRR.getTravel();
-		var leftRightDeltaDiff = Mathf.Abs(leftRightDiff - frontBackDiff);		
+		var leftTravel = suspensionFL.getTravel() + suspensionRL.getTravel();
+		var rightTravel = suspensionFR.getTravel() + suspensionRR.getTravel();
+		var leftRightDeltaDiff = Mathf.Abs(leftTravel - rightTravel);		
 
 		//new correctionn
 		if(m_useNewCorrection == true){
@@ -408,7 +408,7 @@ public class CarScript:MonoBehaviour{
 					var over = m_rollCorrectionForce * (leftRightDeltaDiff / m_rollCorrectionDenominator);
 					Vector3 lookDownVecTemp = Vector3.up * -over;
 
-					if(leftRightDiff < frontBackDiff){
+					if(leftTravel < rightTravel){
 
                         if (m_debugLeaning)
                         {
@@ -533,13 +533,12 @@ public class CarScript:MonoBehaviour{
 		}
 
 		if(m_sticky == true){
-			var stickyFactor = m_stickyFactor;
 			// Sticky mode points gravity along the car's own down axis at 9.8 times the factor,
 			// holding it to walls and ceilings; because Physics.gravity is global, every car feels
 			// this change.
-			Vector3 nigel = transform.up * -1f * m_stickyFactor;
-			nigel.Scale(new Vector3(9.8f, 9.8f, 9.8f));
-			Physics.gravity = nigel;
+			Vector3 stickyGravity = transform.up * -1f * m_stickyFactor;
+			stickyGravity.Scale(new Vector3(9.8f, 9.8f, 9.8f));
+			Physics.gravity = stickyGravity;
 		}else{
 			// Gravity is restored only when it differs, since a sticky car may have changed the
 			// global value.
@@ -554,10 +553,10 @@ public class CarScript:MonoBehaviour{
 
 		// Grip recovers slowly (a tenth of the gap per step) but falls quickly (half the gap), so
 		// a loss of grip is felt at once while regaining it is gradual.
-		slideFactorFL = flump(slideFactorFLtarg, slideFactorFL);
-		slideFactorFR = flump(slideFactorFRtarg, slideFactorFR);
-		slideFactorRL = flump(slideFactorRLtarg, slideFactorRL);
-		slideFactorRR = flump(slideFactorRRtarg, slideFactorRR);
+		slideFactorFL = easeToward(slideFactorFLtarg, slideFactorFL);
+		slideFactorFR = easeToward(slideFactorFRtarg, slideFactorFR);
+		slideFactorRL = easeToward(slideFactorRLtarg, slideFactorRL);
+		slideFactorRR = easeToward(slideFactorRRtarg, slideFactorRR);
 		
 		suspensionFL.setSidewaysStiffness (slideFactorFL, true);
 		suspensionFR.setSidewaysStiffness (slideFactorFR, true);
@@ -621,12 +620,12 @@ public class CarScript:MonoBehaviour{
 			var over = inSuspension.travelValues[0] - m_suspensionRestValue;
 			if(over < 0){over = 0;}
 			var ov = over * 100f;
-			var overjuice = m_rollGround * ov * ov;
-			overjuice = Mathf.Abs(overjuice);
-			if(overjuice > 50000){overjuice = 50000;}
-			if(overjuice < 0){overjuice = 0f;}
-			Vector3 overj = inSuspension.gameObject.transform.up * -1f * overjuice;
-			body.AddForceAtPosition (overj, inSuspension.lastHitPoint);
+			var pushForce = m_rollGround * ov * ov;
+			pushForce = Mathf.Abs(pushForce);
+			if(pushForce > 50000){pushForce = 50000;}
+			if(pushForce < 0){pushForce = 0f;}
+			Vector3 push = inSuspension.gameObject.transform.up * -1f * pushForce;
+			body.AddForceAtPosition (push, inSuspension.lastHitPoint);
 		}else
 		if(isGrounded == true){
 
@@ -635,12 +634,12 @@ public class CarScript:MonoBehaviour{
 			// Off the ground the excess is not scaled, so the same 0.05 gives only 3000 * 0.0025 =
 			// 7.5.
 			var ov = over * 1f;
-			var overjuice = m_rollAir * ov * ov;
-			overjuice = Mathf.Abs(overjuice);
-			if(overjuice > 50000){overjuice = 50000;}
-			if(overjuice < 0){overjuice = 0f;}
-			Vector3 overj = transform.up * -1f * overjuice;
-			body.AddForceAtPosition (overj, inSuspension.transform.position-inSuspension.transform.up);
+			var pushForce = m_rollAir * ov * ov;
+			pushForce = Mathf.Abs(pushForce);
+			if(pushForce > 50000){pushForce = 50000;}
+			if(pushForce < 0){pushForce = 0f;}
+			Vector3 push = transform.up * -1f * pushForce;
+			body.AddForceAtPosition (push, inSuspension.transform.position-inSuspension.transform.up);
 		}
 
 	}
@@ -649,12 +648,12 @@ public class CarScript:MonoBehaviour{
 		if(inSuspension.getGrounded() == true){
 			if(isGrounded == false){return;}		
 			var over = fixAngle (getRollDegrees());
-			var overjuice = m_rollGround * over * over;
-			if(overjuice < 0){overjuice = 0f;}
-			Vector3 overj = inSuspension.gameObject.transform.up * -1f * overjuice;
-			body.AddForceAtPosition (overj, inSuspension.lastHitPoint);
+			var pushForce = m_rollGround * over * over;
+			if(pushForce < 0){pushForce = 0f;}
+			Vector3 push = inSuspension.gameObject.transform.up * -1f * pushForce;
+			body.AddForceAtPosition (push, inSuspension.lastHitPoint);
 			if(inSuspension == suspensionFL){
-				Debug.Log ("ov " + overjuice);
+				Debug.Log ("ov " + pushForce);
 				Debug.Log ("LD " + over);
 			}
 		}
@@ -694,7 +693,7 @@ public class CarScript:MonoBehaviour{
 	/// <summary>
 	/// This moves the actual value toward the target, rising slowly but falling fast.
 	/// </summary>
-	public float flump (float targ, float actual){
+	public float easeToward (float targ, float actual){
 		var ret = actual;
 		if(targ >= actual){
 			ret += (targ - actual) / 10f;
@@ -705,8 +704,7 @@ public class CarScript:MonoBehaviour{
 	}
 
 	public float getSidewaysSlip(){
-		var w = suspensionFL.getSidewaysSlip();
-		return w;
+		return suspensionFL.getSidewaysSlip();
 	}
 	public void setLocalRotationSpeed(Vector3 inVec){
 		body.angularVelocity = inVec;
