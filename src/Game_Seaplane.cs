@@ -373,9 +373,9 @@ public class Game_Seaplane : MonoBehaviour
 			if (firstFrame)
 			{
 				// make them visible so they all get zapped at pickup...
-				foreach (Game_Seaplane chumbyWumby in cleanupList)
+				foreach (Game_Seaplane passenger in cleanupList)
 				{
-					chumbyWumby.gameObject.SetActive(true);
+					passenger.gameObject.SetActive(true);
 				}
 
 				ControlHandler.resetJoysticks();
@@ -396,10 +396,10 @@ public class Game_Seaplane : MonoBehaviour
 				// to the total.
 				if (ControlHandler.horzAmount > 0.74f || ControlHandler.vertAmount > 0.80f)
 				{
-					foreach (Game_Seaplane chumbyWumby in cleanupList)
+					foreach (Game_Seaplane passenger in cleanupList)
 					{
-						chumbyWumby.myState = Game_Seaplane.charState.inside;
-						chumbyWumby.stickToPlane();
+						passenger.myState = Game_Seaplane.charState.inside;
+						passenger.stickToPlane();
 					}
 
 					// stickToPlane has already added one per passenger, so the count is set rather
@@ -556,10 +556,10 @@ public class Game_Seaplane : MonoBehaviour
 
 				// Each passenger is reshown beside the dock on the side matching the plane's
 				// facing and begins walking off.
-				foreach (Game_Seaplane chumbyWumby in cleanupList)
+				foreach (Game_Seaplane passenger in cleanupList)
 				{
-					chumbyWumby.myState = Game_Seaplane.charState.exiting;
-					chumbyWumby.unparent();
+					passenger.myState = Game_Seaplane.charState.exiting;
+					passenger.unparent();
 				}
 			}
 		}
@@ -748,12 +748,12 @@ public class Game_Seaplane : MonoBehaviour
 
 			if (DeleteTestStuff.current != null && DeleteTestStuff.current.isRescue)
 			{
-				foreach (Game_Seaplane chumbyWumby in cleanupList)
+				foreach (Game_Seaplane passenger in cleanupList)
 				{
-					if (chumbyWumby != null)
+					if (passenger != null)
 					{
-						if (chumbyWumby.myState == Game_Seaplane.charState.gettingRope ||
-							chumbyWumby.myState == Game_Seaplane.charState.doingRope)
+						if (passenger.myState == Game_Seaplane.charState.gettingRope ||
+							passenger.myState == Game_Seaplane.charState.doingRope)
 						{
 							result++;
 						}
@@ -773,13 +773,13 @@ public class Game_Seaplane : MonoBehaviour
 
 			if (DeleteTestStuff.current != null && DeleteTestStuff.current.isRescue)
 			{
-				foreach (Game_Seaplane chumbyWumby in cleanupList)
+				foreach (Game_Seaplane passenger in cleanupList)
 				{
-					if (chumbyWumby != null)
+					if (passenger != null)
 					{
-						if (chumbyWumby.myState == Game_Seaplane.charState.gettingRope ||
-							chumbyWumby.myState == Game_Seaplane.charState.doingRope ||
-							chumbyWumby.myState == Game_Seaplane.charState.running)
+						if (passenger.myState == Game_Seaplane.charState.gettingRope ||
+							passenger.myState == Game_Seaplane.charState.doingRope ||
+							passenger.myState == Game_Seaplane.charState.running)
 						{
 							result++;
 						}
@@ -835,8 +835,6 @@ public class Game_Seaplane : MonoBehaviour
 		bool isNormal = true;
 
 		bool stillPinched = false;
-
-		float myStoredWEP = wantWarpAngle;
 
 		// Beyond 90 degrees off, the plane is aligned nose-to-tail with the trigger instead of
 		// turned fully round, so either facing is accepted as docked.
@@ -1024,12 +1022,12 @@ public class Game_Seaplane : MonoBehaviour
 				}
 				bool amIWaiting = false;
 
-				foreach (Game_Seaplane chumbyWumby in cleanupList)
+				foreach (Game_Seaplane passenger in cleanupList)
 				{
-					float distCheck = (transform.position - chumbyWumby.transform.position).magnitude;
+					float distCheck = (transform.position - passenger.transform.position).magnitude;
 					// A passenger stands back when a lower-id one who has not yet boarded is
 					// within 0.1 of it, so they walk in line instead of piling up.
-					if (distCheck < 0.1f && chumbyWumby.myId < myId && !chumbyWumby.stuckToPlane)
+					if (distCheck < 0.1f && passenger.myId < myId && !passenger.stuckToPlane)
 					{
 						amIWaiting = true;
 					}
