@@ -148,14 +148,14 @@ public class DeleteTestStuff : MonoBehaviour
 			CameraFollow2D.enableRain(enableRain);
 			// These are the starting waypoint indices for vehicle sets 1, 2 and 3. With
 			// targetIncrement they are 2, 1 and 0; otherwise every vehicle starts at waypoint 0.
-			int increment_value_0 = 0;
-			int increment_value_1 = 0;
-			int increment_value_2 = 0;
+			int startTarget1 = 0;
+			int startTarget2 = 0;
+			int startTarget3 = 0;
 			if(targetIncrement)
 			{
-				increment_value_0 = 2;
-				increment_value_1 = 1;
-				increment_value_2 = 0;
+				startTarget1 = 2;
+				startTarget2 = 1;
+				startTarget3 = 0;
 			}
 			// Jeeps are unparented first so each one starts free, with a dynamic Rigidbody of mass
 			// 1. Carried jeeps get parentJeep later in this same pass, which removes that
@@ -163,12 +163,12 @@ public class DeleteTestStuff : MonoBehaviour
 			unparentJeep("static_jeep_1");
 			unparentJeep("static_jeep_2");
 			unparentJeep("static_jeep_3");
-			setWaypoint("static_jeep_1", pathJeep1, increment_value_0);
-			setWaypoint("static_jeep_2", pathJeep2, increment_value_1);
-			setWaypoint("static_jeep_3", pathJeep3, increment_value_2);
-			setWaypoint("static_lorry_1", pathLorry1, increment_value_0);
-			setWaypoint("static_lorry_2", pathLorry2, increment_value_1);
-			setWaypoint("static_lorry_3", pathLorry3, increment_value_2);
+			setWaypoint("static_jeep_1", pathJeep1, startTarget1);
+			setWaypoint("static_jeep_2", pathJeep2, startTarget2);
+			setWaypoint("static_jeep_3", pathJeep3, startTarget3);
+			setWaypoint("static_lorry_1", pathLorry1, startTarget1);
+			setWaypoint("static_lorry_2", pathLorry2, startTarget2);
+			setWaypoint("static_lorry_3", pathLorry3, startTarget3);
 			posJeep1 = AirportManager.findInTransform(transform, "area_jeep1_pos");
 			posJeep2 = AirportManager.findInTransform(transform, "area_jeep2_pos");
 			posJeep3 = AirportManager.findInTransform(transform, "area_jeep3_pos");
@@ -195,7 +195,7 @@ public class DeleteTestStuff : MonoBehaviour
                     GameObject find_target = cachedFind(targetString[x]);
                     if (find_target != null)
                     {
-                        GameObject gg = targetObjects[x];
+                        GameObject placeholder = targetObjects[x];
                         // Game_Grabbing must be added before parentJeep runs, because parentJeep
                         // reads the component without a null check.
                         find_target.AddComponent<Game_Grabbing>();
@@ -222,8 +222,8 @@ public class DeleteTestStuff : MonoBehaviour
                                 parentJeep("static_jeep_3", "static_lorry_3");
                             }
                         }
-                        find_target.transform.position = gg.transform.position;
-                        find_target.transform.rotation = gg.transform.rotation;
+                        find_target.transform.position = placeholder.transform.position;
+                        find_target.transform.rotation = placeholder.transform.rotation;
                     }
                 }
                 for(int x = 0; x < targetObjects.Count; x++)
@@ -336,12 +336,12 @@ public class DeleteTestStuff : MonoBehaviour
 	
 	public static void enableStatic(GameObject go, bool inVal = true)
 	{
-		AIDriver aid = (AIDriver)go.GetComponent<AIDriver>();
+		AIDriver aid = go.GetComponent<AIDriver>();
 		if(aid != null)
 		{
 			aid.enabled = inVal;
 		}
-		CarScript cs = (CarScript)go.GetComponent<CarScript>();
+		CarScript cs = go.GetComponent<CarScript>();
 		if(cs != null)
 		{
 			cs.enabled = inVal;
@@ -434,7 +434,7 @@ public class DeleteTestStuff : MonoBehaviour
 	/// the marker is active and doRegister is set. With no marker, the vehicle is moved to (0,
 	/// -fallback, 0), removed from the radar and deactivated.
 	/// </summary>
-	public static void setVPos(string inObject, GameObject inTarget, bool doRegister = true, float whereDoIGoIfThereIsNoValidPosItionForMe = 0f)
+	public static void setVPos(string inObject, GameObject inTarget, bool doRegister = true, float fallbackDepth = 0f)
 	{
 		GameObject goObject = DeleteTestStuff.cachedFind(inObject);
 		if(goObject != null)
@@ -455,7 +455,7 @@ public class DeleteTestStuff : MonoBehaviour
 			}
 			else
 			{
-				goObject.transform.position = (Vector3.zero + (Vector3.up * whereDoIGoIfThereIsNoValidPosItionForMe * -1f));
+				goObject.transform.position = (Vector3.zero + (Vector3.up * fallbackDepth * -1f));
 				MeshRadar.removeTarget(goObject);
 				goObject.SetActive(false);
 			}
