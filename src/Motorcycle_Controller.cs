@@ -263,7 +263,7 @@ public class Motorcycle_Controller : MonoBase
 		{
 			return;
 		}
-		Persistent.crash_reason = Persistent.CRAASH_REASON_OOB;
+		Persistent.crash_reason = Persistent.CRASH_REASON_OOB;
 		Moo_LevelFailed.reasonString = "You left the mission area!";
 		LevelManager.LevelCrash();
 	}

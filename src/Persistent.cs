@@ -46,8 +46,8 @@ public class Persistent : MonoBehaviour {
 		public static int CRASH_REASON_CRASH = 1;
 		public static int CRASH_REASON_TOOCLOSE = 0;
 		public static int CRASH_REASON_ROUGH_LANDING = 2;
-		public static int CRAASH_REASON_OUT_OF_MISSILES = 3;
-		public static int CRAASH_REASON_OOB = 4;
+		public static int CRASH_REASON_OUT_OF_MISSILES = 3;
+		public static int CRASH_REASON_OOB = 4;
 
 	public PhysicMaterial mat_slippy;
 	public PhysicMaterial mat_notslippy;
@@ -102,18 +102,18 @@ public class Persistent : MonoBehaviour {
 	/// Target time scale. LateUpdate eases Time.timeScale toward it, and 0 means the game is paused
 	/// for a hint.
 	/// </summary>
-	static float swooshTarg = 1f;
+	static float targetTimeScale = 1f;
 
 	public static bool isPausedForHint {
-		get { return swooshTarg == 0;
+		get { return targetTimeScale == 0;
 		}
 	}
 	public static void doHintPause() {
-		swooshTarg = 0;
+		targetTimeScale = 0;
 		SoundHandler.pauseAll();
 	}
 	public static void undoHintPause() {
-		swooshTarg = 1;
+		targetTimeScale = 1;
 		SoundHandler.unPauseAll();
 	}
     public static bool analogue = true;   	public static bool lowQuality = false;
@@ -195,9 +195,9 @@ public class Persistent : MonoBehaviour {
 			numFrames++;
 			countedTime += Time.deltaTime;
 			if (countedTime >= checkFramerateTimeMax) {
-				float frr = numFrames / countedTime;
-				Debug.Log( "Detected Framerate: " + frr + " ( " + numFrames + " in " + countedTime + " )" );
-				if( frr < 36 ){
+				float detectedFrameRate = numFrames / countedTime;
+				Debug.Log( "Detected Framerate: " + detectedFrameRate + " ( " + numFrames + " in " + countedTime + " )" );
+				if( detectedFrameRate < 36 ){
 					setLowQuality();
 				}
 			}
@@ -212,12 +212,12 @@ public class Persistent : MonoBehaviour {
 			Moo_Intro.show();
 		}
 		if (!inBackScreen) {
-			if (Time.timeScale != swooshTarg) {
+			if (Time.timeScale != targetTimeScale) {
 				// Each frame closes 1/20 of the gap and snaps to the target within 0.05. Example:
 				// going from 1 to 0 takes about 59 frames, since 0.95^59 is under 0.05.
-				Time.timeScale += (swooshTarg - Time.timeScale) / 20f;
-				if( Mathf.Abs( Time.timeScale - swooshTarg ) < 0.05f ){
-					Time.timeScale = swooshTarg;
+				Time.timeScale += (targetTimeScale - Time.timeScale) / 20f;
+				if( Mathf.Abs( Time.timeScale - targetTimeScale ) < 0.05f ){
+					Time.timeScale = targetTimeScale;
 				}
 			}
 			// FixedUpdate does not run while the time scale is 0. The fixed ticks are driven from

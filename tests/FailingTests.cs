@@ -39,7 +39,7 @@ public class FailingTests
 		Assert.True(Play.until(() => !LevelManager.playing, 600));
 		Assert.True(Motorcycle_Controller.self.transform.position.x > 120);
 		Assert.Equal("You left the mission area!", Moo_LevelFailed.self.reasonText.text);
-		Assert.Equal(Persistent.CRAASH_REASON_OOB, Persistent.crash_reason);
+		Assert.Equal(Persistent.CRASH_REASON_OOB, Persistent.crash_reason);
 		Assert.True(Play.logged("Level Failed: Freeplay"));
 	}
 
