@@ -13,7 +13,7 @@ public class Game_Tutorial : MonoBehaviour
 	
 	public static bool has_asked_controls = false;
 	
-	public enum st
+	public enum tutorialState
 	{
 		init,
 		state_asking,
@@ -26,12 +26,12 @@ public class Game_Tutorial : MonoBehaviour
 		state_end
 	}
 	
-	private static st _state = st.init;
+	private static tutorialState _state = tutorialState.init;
 	
 	/// <summary>
 	/// The setter re-arms firstFrame so the next state block runs its entry code once.
 	/// </summary>
-	public static st state
+	public static tutorialState state
 	{
 		get
 		{
@@ -51,7 +51,7 @@ public class Game_Tutorial : MonoBehaviour
 	/// </summary>
 	public static void attemptDrop()
 	{
-		if (state == st.state_findRadar)
+		if (state == tutorialState.state_findRadar)
 		{
 			inDropZone = true;
 		}
@@ -63,7 +63,7 @@ public class Game_Tutorial : MonoBehaviour
 		inDropZone = false;
 		script_frame_count = -1;
 		
-		state = st.init;
+		state = tutorialState.init;
 		
 		showingReallySkip = false;
 	}
@@ -112,7 +112,7 @@ public class Game_Tutorial : MonoBehaviour
 			return;
 		}
 		
-		if (state == st.init)
+		if (state == tutorialState.init)
 		{
 			// warmStart runs on every tick spent in init, not just the first.
 			Motorcycle_Controller.self.warmStart();
@@ -124,11 +124,11 @@ public class Game_Tutorial : MonoBehaviour
 			
 			if (delayOver)
 			{
-				state = st.state_higher;
+				state = tutorialState.state_higher;
 			}
 		}
 			
-		if (state == st.state_higher)
+		if (state == tutorialState.state_higher)
 		{
 			if (firstFrame)
 			{
@@ -145,21 +145,21 @@ public class Game_Tutorial : MonoBehaviour
 				Instructor.hideAllInstruction();
 				delayLong();
 				MooHud.self.radar_quad.gameObject.SetActive(true);
-				state = st.state_post_higher;
+				state = tutorialState.state_post_higher;
 			}
 		}
 		
-		if (state == st.state_post_higher)
+		if (state == tutorialState.state_post_higher)
 		{
 			// Holds acceleration until the craft climbs above altitude 14.
 			forceAccel = true;
 			if (delayOver && Motorcycle_Controller.altitude > 14)
 			{
-				state = st.state_forwards;
+				state = tutorialState.state_forwards;
 			}
 		}
 		
-		if (state == st.state_lower)
+		if (state == tutorialState.state_lower)
 		{
 			if (firstFrame)
 			{
@@ -174,11 +174,11 @@ public class Game_Tutorial : MonoBehaviour
 				Instructor.hideAllInstruction();
 				delayLong();
 				MooHud.self.radar_quad.gameObject.SetActive(true);
-				state = st.state_forwards;
+				state = tutorialState.state_forwards;
 			}
 		}
 		
-		if (state == st.state_post_lower)
+		if (state == tutorialState.state_post_lower)
 		{
 			if (firstFrame)
 			{
@@ -187,11 +187,11 @@ public class Game_Tutorial : MonoBehaviour
 			
 			if (delayOver)
 			{
-				state = st.state_higher;
+				state = tutorialState.state_higher;
 			}
 		}
 		
-		if (state == st.state_forwards)
+		if (state == tutorialState.state_forwards)
 		{
 			if (firstFrame)
 			{
@@ -218,11 +218,11 @@ public class Game_Tutorial : MonoBehaviour
 				Motorcycle_Controller.self.body.constraints = RigidbodyConstraints.None;
 				
 				Instructor.hideAllInstruction();
-				state = st.state_post_forwards;
+				state = tutorialState.state_post_forwards;
 			}
 		}
 		
-		if (state == st.state_post_forwards)
+		if (state == tutorialState.state_post_forwards)
 		{
 			if (firstFrame)
 			{
@@ -231,11 +231,11 @@ public class Game_Tutorial : MonoBehaviour
 			
 			if (delayOver)
 			{
-				state = st.state_sideways;
+				state = tutorialState.state_sideways;
 			}
 		}
 		
-		if (state == st.state_sideways)
+		if (state == tutorialState.state_sideways)
 		{
 			if (firstFrame)
 			{
@@ -255,11 +255,11 @@ public class Game_Tutorial : MonoBehaviour
 			if (delayOver && (ControlHandler.leftDown || ControlHandler.rightDown) && ControlHandler.horzAmount > 0.5f)
 			{
 				Instructor.hideAllInstruction();
-				state = st.state_post_sideways;
+				state = tutorialState.state_post_sideways;
 			}
 		}
 		
-		if (state == st.state_post_sideways)
+		if (state == tutorialState.state_post_sideways)
 		{
 			if (firstFrame)
 			{
@@ -268,11 +268,11 @@ public class Game_Tutorial : MonoBehaviour
 			
 			if (delayOver)
 			{
-				state = st.state_turn;
+				state = tutorialState.state_turn;
 			}
 		}
 		
-		if (state == st.state_turn)
+		if (state == tutorialState.state_turn)
 		{
 			if (firstFrame)
 			{
@@ -298,21 +298,21 @@ public class Game_Tutorial : MonoBehaviour
 			{
 				Instructor.hideAllInstruction();
 				delayLong();
-				state = st.state_post_turn;
+				state = tutorialState.state_post_turn;
 			}
 		}
 		
 		// No entry delay of its own. It waits on the delayLong started when the turn step
 		// finished.
-		if (state == st.state_post_turn)
+		if (state == tutorialState.state_post_turn)
 		{
 			if (delayOver)
 			{
-				state = st.state_goRadar;
+				state = tutorialState.state_goRadar;
 			}
 		}
 		
-		if (state == st.state_goRadar)
+		if (state == tutorialState.state_goRadar)
 		{
 			if (firstFrame)
 			{
@@ -354,19 +354,19 @@ public class Game_Tutorial : MonoBehaviour
 					AirportManager.currentEndPoint.transform.gameObject.SetActive(true);
 				}
 				
-				state = st.state_findRadar;
+				state = tutorialState.state_findRadar;
 			}
 		}
 		
 		// Waits for attemptDrop to set inDropZone.
-		if (state == st.state_findRadar && inDropZone)
+		if (state == tutorialState.state_findRadar && inDropZone)
 		{
-			state = st.state_atRadar;
+			state = tutorialState.state_atRadar;
 		}
 		
 		
 		
-		if (state == st.state_atRadar)
+		if (state == tutorialState.state_atRadar)
 		{
 			if (firstFrame)
 			{
@@ -375,11 +375,11 @@ public class Game_Tutorial : MonoBehaviour
 			
 			if (delayOver)
 			{
-				state = st.state_end;
+				state = tutorialState.state_end;
 			}
 		}
 		
-		if (state == st.state_end)
+		if (state == tutorialState.state_end)
 		{
 			// Called on every tick for as long as the state stays at end.
 			LevelManager.LevelComplete();

@@ -89,7 +89,7 @@ public class MissionTests
 		Vector3 shot = level.cam_dropzone_targpos.transform.position;
 		Assert.True(Play.until(() => (CameraFollow2D.self.transform.position - shot).magnitude < 1, 100));
 		Assert.True(calm());
-		Assert.True(flyTo(level.droppoint.transform.position, () => Game_Tutorial.state == Game_Tutorial.st.state_atRadar, 300));
+		Assert.True(flyTo(level.droppoint.transform.position, () => Game_Tutorial.state == Game_Tutorial.tutorialState.state_atRadar, 300));
 		Play.frames(25);
 		Assert.True(LevelManager.playing);
 		Assert.True(Play.until(() => Play.logged("Level Passed: 0"), 10));
