@@ -112,9 +112,7 @@ public class LevelScript : MonoBehaviour
 				if (script_frame_count > 60 && shown_hint_intro == false)
 				{
 					Instructor.hideAllInstruction();	
-					string getString = string.Empty;
-					getString = DeleteTestStuff.current.instructionText;
-					Instructor.flashTimed(getString);
+					Instructor.flashTimed(DeleteTestStuff.current.instructionText);
 					CameraFollow2D.updatePositions(DeleteTestStuff.current.cam_intro_looktarg.transform, 
 												   DeleteTestStuff.current.cam_intro_targpos.transform,
 												   true);
@@ -159,10 +157,10 @@ public class LevelScript : MonoBehaviour
 				}
 			}
 			
-			float getLinearVelocity =  Motorcycle_Controller.self.body.velocity.magnitude;
+			float linearSpeed = Motorcycle_Controller.self.body.velocity.magnitude;
 			// Speed under 1 unit/s while on the ground counts as landed, and landing inside the
 			// exit area completes the level.
-			bool isDownEnough = getLinearVelocity < 1.0f && Motorcycle_Controller.self.onGround;
+			bool isDownEnough = linearSpeed < 1.0f && Motorcycle_Controller.self.onGround;
 			
 			if (inExitArea && isDownEnough)
 			{
