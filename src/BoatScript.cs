@@ -3,7 +3,7 @@ using UnityEngine;
 
 public class BoatScript : MonoBehaviour {
 	
-	private Transform tt;
+	private Transform myTransform;
 	
 	private Vector3 startPos;
 	private Vector3 startAng;
@@ -37,14 +37,14 @@ public class BoatScript : MonoBehaviour {
 	public void Start(){
 		startPos=transform.position;
 		startAng=transform.localEulerAngles;
-		tt=transform;
+		myTransform=transform;
 		boats.Add(this);
 	}
 	public void tick(){
 		// Each tick moves the boat speed*0.04 units forward and turns it angle*0.04 degrees about
 		// Y; speed 1 covers one unit every 25 ticks.
-		tt.position+=transform.forward*speed*0.04f;
-		tt.localEulerAngles+=Vector3.up*angle*0.04f;
+		myTransform.position+=transform.forward*speed*0.04f;
+		myTransform.localEulerAngles+=Vector3.up*angle*0.04f;
 	}
 	
 	

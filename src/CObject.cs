@@ -160,7 +160,7 @@ public class CObject : MonoBehaviour {
 			activeMoverList = new List<CObject>();
 		}
 	}
-	public static int actveMoverCount{
+	public static int activeMoverCount{
 		get {
 			// Walks backwards so RemoveAt does not skip entries. Destroyed objects compare equal
 			// to null and are pruned before counting.

@@ -59,12 +59,12 @@ public class FastGrass : MonoBehaviour
         {
             if (Motorcycle_Controller.goodToGo)
             {
-                float doit = 10000f;
+                float showDistanceSqr = 10000f;
                 bool enableIt = false;
                 // This is squared distance: 10000 means 100 units, and it avoids a square root
                 // each step.
                 float checkDist = ((Motorcycle_Controller.self.transform.position - transform.position).sqrMagnitude);
-                if (checkDist < doit)
+                if (checkDist < showDistanceSqr)
                 {
                     enableIt = true;
                 }
