@@ -19,7 +19,8 @@ public class BoatScript : MonoBehaviour {
 		}
 	}
 	/// <summary>
-	/// Drops the boats destroyed since (a scene reload) from the list and restores each other boat's start pose.
+	/// Drops boats destroyed since the last load (as by a scene reload) from the list, then restores
+	/// each remaining boat's start pose.
 	/// </summary>
 	public static void cleanup(){
 		boats.RemoveAll(b => b == null);
